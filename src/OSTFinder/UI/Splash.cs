@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using PrinoVex;
 
@@ -17,6 +18,16 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
         {
             InitializeComponent();
             label_Title.Text = ConfigurationManager.Title + " " + ConfigurationManager.AppVersion;
+        }
+
+        /// <summary>
+        /// Reads the window's first events at once, so that it is drawn before FrmMain blocks the
+        /// thread for two seconds: under X11, Update() before those events draws nothing.
+        /// </summary>
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            Application.DoEvents();
         }
 
         #region Windows Form Designer generated code
