@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -12,15 +13,36 @@ using TORTEZA.PrinoVex.Recovery.OSTFinder.UI;
 namespace OSTFinder.Tests
 {
     /// <summary>
-    /// Runs the main window on a foreground thread of its own, as the program's Main thread is, and reads
-    /// its parts by their names.
+    /// Runs the main window on one thread for all tests, as Mono's Windows Forms post the background
+    /// workers' results to the first thread that used them. While a test runs that thread is a foreground
+    /// thread, as the program's Main thread is. Reads the window's parts by their names.
     /// </summary>
     internal static class Ui
     {
+        private static readonly BlockingCollection<Action> s_objWork = new BlockingCollection<Action>();
+
+        static Ui()
+        {
+            Thread objThread = new Thread(delegate ()
+            {
+                foreach (Action objWork in s_objWork.GetConsumingEnumerable())
+                {
+                    Thread.CurrentThread.IsBackground = false;
+                    objWork();
+                    // Between tests the thread lets the test run end.
+                    Thread.CurrentThread.IsBackground = true;
+                }
+            });
+            objThread.IsBackground = true;
+            objThread.SetApartmentState(ApartmentState.STA);
+            objThread.Start();
+        }
+
         public static void Run(Action<FrmMain> p_objBody)
         {
             Exception objError = null;
-            Thread objThread = new Thread(delegate ()
+            ManualResetEvent objDone = new ManualResetEvent(false);
+            s_objWork.Add(delegate ()
             {
                 try
                 {
@@ -34,10 +56,9 @@ namespace OSTFinder.Tests
                 {
                     objError = objEx;
                 }
+                objDone.Set();
             });
-            objThread.SetApartmentState(ApartmentState.STA);
-            objThread.Start();
-            if (!objThread.Join(TimeSpan.FromMinutes(2)))
+            if (!objDone.WaitOne(TimeSpan.FromMinutes(2)))
             {
                 throw new TimeoutException("The window did not finish within two minutes.");
             }
