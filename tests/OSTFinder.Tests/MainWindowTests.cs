@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
+using PrinoVex;
 using Xunit;
 
 namespace OSTFinder.Tests
@@ -51,6 +52,57 @@ namespace OSTFinder.Tests
                 Assert.Equal(new[] { Environment.MachineName }, objSelected.Cast<string>(), StringComparer.OrdinalIgnoreCase);
                 Ui.Host(objMain, Environment.MachineName).Checked = false;
                 Assert.Empty(objSelected);
+            });
+        }
+
+        [Fact]
+        public void SupportAndBuyHandTheirAddressesToIExplore()
+        {
+            // An IExplore of the test's own, first on PATH, writes down the address it was given.
+            string strBin = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            string strAddress = Path.Combine(strBin, "address");
+            Directory.CreateDirectory(strBin);
+            File.WriteAllText(Path.Combine(strBin, "IExplore"), "#!/bin/sh\necho \"$*\" > " + strAddress + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(strBin, "IExplore")).WaitForExit();
+            string strPath = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", strBin + ":" + strPath);
+            try
+            {
+                Ui.Run(objMain =>
+                {
+                    Ui.Click(objMain, "toolStripBtn_Support");
+                    Ui.WaitFor(() => File.Exists(strAddress) && File.ReadAllText(strAddress) == ConfigurationManager.OnlineSupportSite + "\n");
+                    Ui.Click(objMain, "toolStripBtn_Buy");
+                    Ui.WaitFor(() => File.ReadAllText(strAddress) == ConfigurationManager.BuyOnlineSite + "\n");
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", strPath);
+            }
+        }
+
+        [Fact]
+        public void HelpNamesAManualBesideTheProgram()
+        {
+            // Help opens this name in the folder of the program's exe, its application base; under the
+            // test host the application base is the folder of the tests and the program they hold.
+            Assert.True(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.HelpFile)));
+        }
+
+        [Fact]
+        public void ExitClosesTheWindowOnlyOnYes()
+        {
+            Ui.Run(objMain =>
+            {
+                using (Dialogs objDialogs = new Dialogs(Dialogs.Press("No"), Dialogs.Press("Yes")))
+                {
+                    Ui.Click(objMain, "toolStripBtn_Exit");
+                    Assert.Equal(new[] { Messages.CLOSE_CONFIRM }, objDialogs.Said);
+                    Assert.True(objMain.Visible);
+                    Ui.Click(objMain, "toolStripBtn_Exit");
+                    Assert.True(objMain.IsDisposed);
+                }
             });
         }
 
