@@ -4,7 +4,7 @@
 # The .ost files are sparse, so their sizes take no disk.
 set -euo pipefail
 net=$1
-this="$net/$(uname -n)"
+this="$net/$(uname -n | cut -d. -f1)"
 rm -rf "$net"
 mkdir -p "$this/C/Users/user/Outlook" "$this/D/Mail" "$net/LOCALHOST/C/Mail"
 truncate -s 5G "$this/C/Users/user/Outlook/user.ost"
