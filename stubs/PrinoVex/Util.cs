@@ -1,7 +1,9 @@
 // Stand-in for the maker's library PrinoVex (class Util), which can't be had: alerts, the licence check and
 // the CSV export that the program calls.
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using PrinoVex.Gadgets;
 
@@ -37,23 +39,19 @@ namespace PrinoVex
             {
                 if (p_blHeader)
                 {
-                    string[] arrNames = new string[p_objTable.Columns.Count];
-                    for (int i = 0; i < arrNames.Length; i++)
-                    {
-                        arrNames[i] = CsvField(p_objTable.Columns[i].ColumnName);
-                    }
-                    objWriter.WriteLine(string.Join(",", arrNames));
+                    objWriter.WriteLine(CsvLine(p_objTable.Columns.Cast<DataColumn>().Select(objColumn => objColumn.ColumnName)));
                 }
                 foreach (DataRow objRow in p_objTable.Rows)
                 {
-                    string[] arrFields = new string[p_objTable.Columns.Count];
-                    for (int i = 0; i < arrFields.Length; i++)
-                    {
-                        arrFields[i] = CsvField(objRow[i].ToString());
-                    }
-                    objWriter.WriteLine(string.Join(",", arrFields));
+                    objWriter.WriteLine(CsvLine(objRow.ItemArray));
                 }
             }
+        }
+
+        /// <summary>The values as one CSV line.</summary>
+        private static string CsvLine(IEnumerable<object> p_objValues)
+        {
+            return string.Join(",", p_objValues.Select(objValue => CsvField(objValue.ToString())));
         }
 
         /// <summary>Quotes a field that holds a comma, a quote or a line break, doubling its quotes.</summary>
