@@ -106,11 +106,11 @@ namespace OSTFinder.Tests
             });
         }
 
-        /// <summary>The computers of the network folder, by name.</summary>
+        /// <summary>The computers of the network folder, by name in upper case.</summary>
         internal static IEnumerable<string> NetworkComputers()
         {
             return Directory.GetDirectories(Environment.GetEnvironmentVariable("OSTFINDER_NETWORK"))
-                .Select(strFolder => Path.GetFileName(strFolder)).OrderBy(strName => strName).ToList();
+                .Select(strFolder => Path.GetFileName(strFolder).ToUpper()).OrderBy(strName => strName).ToList();
         }
     }
 }

@@ -216,7 +216,7 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                     strHostNames = result.GetDirectoryEntry().Name.ToString();
                     // Entry names have the form "CN=HOST1", so the part after '=' gives "HOST1".
                     strSplitArray = strHostNames.Split('=');
-                    strSplitArray[1].ToUpper();
+                    strSplitArray[1] = strSplitArray[1].ToUpper();
                     objHostList.Add(strSplitArray[1].ToString());
                 }
 
@@ -343,6 +343,8 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                     strDriveLetter = oReturn["caption"].ToString();
                     objRemoteDriveList.Add(strDriveLetter);
                 }
+                objManSearcher.Dispose();
+                oReturnCollection.Dispose();
             }
             catch (System.Runtime.InteropServices.COMException objExp)
             {
@@ -782,9 +784,9 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
         private bool IsAccessible(string p_strMachineName)
         {
             bool blIsAccessible = false;
-            // Ping.Send takes its timeout in milliseconds, so a host that takes longer than 5 ms
-            // to reply is treated as not accessible.
-            int timeout = 5;
+            // Ping.Send takes its timeout in milliseconds, so a host that takes longer than five
+            // seconds to reply is treated as not accessible.
+            int timeout = 5000;
             PingReply objRespReply = null;
             try
             {
@@ -793,10 +795,12 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                     m_blStopFlag = false;
                     return blIsAccessible;
                 }
-                Ping objPing = new Ping();
                 // Any exception from the ping, such as an unknown host name, is logged and
                 // reported as not accessible.
-                objRespReply = objPing.Send(p_strMachineName.ToUpper(), timeout);
+                using (Ping objPing = new Ping())
+                {
+                    objRespReply = objPing.Send(p_strMachineName.ToUpper(), timeout);
+                }
                 if (objRespReply.Status == IPStatus.Success)
                 {
                     blIsAccessible = true;
@@ -832,7 +836,10 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                 objArgs.FileName = p_strfilename;
                 objArgs.FilePath = p_strfilepath;
                 objArgs.FileSize = p_strFileSize;
-                FileFound(this, objArgs);
+                if (FileFound != null)
+                {
+                    FileFound(this, objArgs);
+                }
             }
             catch (Exception e)
             {
