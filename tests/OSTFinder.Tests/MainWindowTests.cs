@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
@@ -25,12 +26,22 @@ namespace OSTFinder.Tests
         [Fact]
         public void StartListsTheComputersOfTheDomainUnderItsName()
         {
-            Ui.Run(objMain =>
+            // The second start meets a domain controller that answers only after the splash: slapd is held
+            // for three seconds.
+            foreach (bool blSlow in new[] { false, true })
             {
-                TreeNode objRoot = Ui.Host(objMain, "");
-                Assert.Equal(IPGlobalProperties.GetIPGlobalProperties().DomainName.ToUpper(), objRoot.Text);
-                Assert.Equal(NetworkComputers(), objRoot.Nodes.Cast<TreeNode>().Select(objNode => objNode.Text).OrderBy(strName => strName));
-            });
+                if (blSlow)
+                {
+                    Process.Start("pkill", "-STOP -x slapd").WaitForExit();
+                    Process.Start("sh", "-c \"sleep 3; pkill -CONT -x slapd\"");
+                }
+                Ui.Run(objMain =>
+                {
+                    TreeNode objRoot = Ui.Host(objMain, "");
+                    Assert.Equal(IPGlobalProperties.GetIPGlobalProperties().DomainName.ToUpper(), objRoot.Text);
+                    Assert.Equal(NetworkComputers(), objRoot.Nodes.Cast<TreeNode>().Select(objNode => objNode.Text).OrderBy(strName => strName));
+                });
+            }
         }
 
         [Fact]

@@ -116,9 +116,17 @@ namespace OSTFinder.Tests
                 Hashtable objChosen = Ui.Get<Hashtable>(objMain, "m_HshTblFilesToCopy");
                 ClickRow(objGrid, 1);
                 Assert.Equal(true, objGrid.Rows[1].Cells[0].Value);
-                Assert.Equal(@"\\" + objGrid.Rows[1].Cells[1].Value + @"\" + objGrid.Rows[1].Cells[3].Value, objChosen[1]);
+                Assert.Equal(new[] { @"\\" + objGrid.Rows[1].Cells[1].Value + @"\" + objGrid.Rows[1].Cells[3].Value }, objChosen.Values.Cast<string>());
                 ClickRow(objGrid, 1);
                 Assert.Equal(false, objGrid.Rows[1].Cells[0].Value);
+                Assert.Empty(objChosen);
+
+                // A click on a column header sorts the rows; the choice stays with its file.
+                ClickRow(objGrid, 0);
+                string strChosen = objChosen.Values.Cast<string>().Single();
+                objGrid.Sort(objGrid.Columns[2], ListSortDirection.Descending);
+                Assert.Equal(new[] { strChosen }, objChosen.Values.Cast<string>());
+                ClickRow(objGrid, objGrid.Rows.Cast<DataGridViewRow>().Single(objRow => (bool)objRow.Cells[0].Value).Index);
                 Assert.Empty(objChosen);
 
                 ClickRow(objGrid, 0);

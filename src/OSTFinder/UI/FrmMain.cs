@@ -128,6 +128,11 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
         private System.Collections.ArrayList m_ArrLstHostNames;
 
         /// <summary>
+        /// Set once GetDomainHostNames has filled m_ArrLstHostNames.
+        /// </summary>
+        private ManualResetEvent m_objHostNamesFound = new ManualResetEvent(false);
+
+        /// <summary>
         /// TreeView Node object, which is useful for Treeview manipulation.
         /// </summary>
         private System.Windows.Forms.TreeNode m_objDomainNode;
@@ -165,7 +170,7 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
         private bool m_blFindFlg;
 
         /// <summary>
-        /// Maps grid row index to the UNC path of a file selected for copying.
+        /// Maps a grid row to the UNC path of a file selected for copying.
         /// </summary>
         private Hashtable m_HshTblFilesToCopy;
 
@@ -710,10 +715,13 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
                 m_objLogFile.Debug("Network is not available.");
                 m_ArrLstHostNames.Add(System.Environment.MachineName);
             }
-            // PopulateTreeView reads m_ArrLstHostNames once, after the two-second splash.
-            // GetDomainHostNames replaces that list from a pool thread, so the tree shows
-            // whichever list is current when this line runs.
+            // PopulateTreeView reads m_ArrLstHostNames once, after the two-second splash. In the
+            // domain case it waits until GetDomainHostNames on the pool thread has filled it.
             doSplash();
+            if (!string.IsNullOrEmpty(m_strDomain))
+            {
+                m_objHostNamesFound.WaitOne();
+            }
             PopulateTreeView();
         }
 
@@ -757,6 +765,10 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
                 m_objLogFile.Error("Failed to retrieve list of machines in the current domain.");
                 m_objLogFile.Error("Reason: " + objEx.Message);
                 m_objLogFile.Error("Reason: " + objEx.Message);
+            }
+            finally
+            {
+                m_objHostNamesFound.Set();
             }
         }
 
@@ -1289,15 +1301,15 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
                     {
                         // Image 2 marks the host now being searched and image 3 marks the previous
                         // one as done. Nodes are looked up by key, which PopulateTreeView sets to
-                        // the host name.
-                        treeView_HostNames.Nodes[0].Nodes[p_strStatus].ImageIndex = 2;
-                        treeView_HostNames.Nodes[0].Nodes[m_strPreMachine].ImageIndex = 3;
+                        // the host name, under the domain node or, without a domain, at the top.
+                        treeView_HostNames.Nodes.Find(p_strStatus, true)[0].ImageIndex = 2;
+                        treeView_HostNames.Nodes.Find(m_strPreMachine, true)[0].ImageIndex = 3;
                         m_strPreMachine = p_strStatus;
                         label_Searching.Text = "Searching in " + p_strStatus;
                     }
                     else
                     {
-                        treeView_HostNames.Nodes[0].Nodes[p_strStatus].ImageIndex = 2;
+                        treeView_HostNames.Nodes.Find(p_strStatus, true)[0].ImageIndex = 2;
                         m_strPreMachine = p_strStatus;
                     }
                 }
@@ -1391,6 +1403,7 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
             string strTargetFilePath = string.Empty;
             string strStatus;
             string strFilePath = string.Empty;           
+            ArrayList arrLstTargets = new ArrayList();
             UpdateStatus _objLabelUpdater = new UpdateStatus(this.UpdateStatusLabel);           
             
             try
@@ -1416,10 +1429,16 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
                                 strTargetFilePath = e.Argument.ToString();
                                 // The target is the chosen folder plus the text from the last
                                 // backslash on. For D:\Backup and \\PC1\C:\Users\a\x.ost this
-                                // gives D:\Backup\x.ost. Files with the same name from different
-                                // machines land on the same target, and with overwrite set the one
-                                // copied last remains.
+                                // gives D:\Backup\x.ost. A name that an earlier file of this copy
+                                // took gets a number before its extension, so a second x.ost from
+                                // another machine or folder goes to D:\Backup\x(2).ost.
                                 strTargetFilePath = strTargetFilePath + strFilePath.Substring(strFilePath.LastIndexOf('\\'));
+                                string strTargetName = strTargetFilePath;
+                                for (int intNo = 2; arrLstTargets.Contains(strTargetFilePath.ToUpper()); intNo++)
+                                {
+                                    strTargetFilePath = strTargetName.Insert(strTargetName.LastIndexOf('.'), "(" + intNo + ")");
+                                }
+                                arrLstTargets.Add(strTargetFilePath.ToUpper());
                                 // Every colon becomes a dollar sign, so \\PC1\C:\Users\a\x.ost is
                                 // read through the share path \\PC1\C$\Users\a\x.ost. The target
                                 // name was taken before this step, so it keeps no colon.
@@ -1456,20 +1475,21 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
         {
             try
             {
-                // Rows cannot be selected while a search is still adding them.
-                if (m_blFindFlg)
+                // Rows cannot be selected while a search is still adding them. A click on a
+                // column header (row -1) chooses no row.
+                if (m_blFindFlg || e.RowIndex < 0)
                 {
                     return;
                 }                
 
                 int intRowCnt = dataGridView_FileResult.CurrentRow.Index;
-                // Selection is keyed by grid row index and clicking toggles it, so it stays valid
-                // only while the rows keep their order. That is why the table is cleared whenever
-                // the grid is cleared for a new search.
-                if (m_HshTblFilesToCopy.Contains(intRowCnt))
+                // Selection is keyed by the grid row itself and clicking toggles it, so it follows
+                // the row when a column sort reorders the grid. The table is cleared whenever the
+                // grid is cleared for a new search.
+                if (m_HshTblFilesToCopy.Contains(dataGridView_FileResult.Rows[intRowCnt]))
                 {
                     dataGridView_FileResult.Rows[intRowCnt].Cells[0].Value = false;
-                    m_HshTblFilesToCopy.Remove(intRowCnt);
+                    m_HshTblFilesToCopy.Remove(dataGridView_FileResult.Rows[intRowCnt]);
                 }
                 else
                 {                    
@@ -1478,7 +1498,7 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
                     // \\PC1\C:\Users\a\x.ost. The copy step takes the text after the last
                     // backslash as the file name, so column 3 must hold the full path including
                     // the file name.
-                    m_HshTblFilesToCopy.Add(intRowCnt, @"\\" + dataGridView_FileResult.Rows[intRowCnt].Cells[1].Value.ToString() + @"\" + dataGridView_FileResult.Rows[intRowCnt].Cells[3].Value);
+                    m_HshTblFilesToCopy.Add(dataGridView_FileResult.Rows[intRowCnt], @"\\" + dataGridView_FileResult.Rows[intRowCnt].Cells[1].Value.ToString() + @"\" + dataGridView_FileResult.Rows[intRowCnt].Cells[3].Value);
                 }
             }
             catch (Exception objEx)
