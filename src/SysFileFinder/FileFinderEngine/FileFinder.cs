@@ -197,27 +197,27 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
             ArrayList objHostList = new ArrayList();
             try
             {
-                System.DirectoryServices.DirectoryEntry objUser = null;
-                System.DirectoryServices.DirectoryEntry userDir = new System.DirectoryServices.DirectoryEntry("LDAP://RootDSE");
+                System.DirectoryServices.DirectoryEntry objDomainEntry = null;
+                System.DirectoryServices.DirectoryEntry objRootDse = new System.DirectoryServices.DirectoryEntry("LDAP://RootDSE");
                 // RootDSE gives the DNS host name of the domain controller, and computer objects
                 // are searched from there.
-                if (userDir.Properties["dnshostname"].Value != null)
+                if (objRootDse.Properties["dnshostname"].Value != null)
                 {
-                    objUser = new System.DirectoryServices.DirectoryEntry("LDAP://" + userDir.Properties["dnshostname"].Value);
+                    objDomainEntry = new System.DirectoryServices.DirectoryEntry("LDAP://" + objRootDse.Properties["dnshostname"].Value);
                 }
-                System.DirectoryServices.DirectorySearcher search = new System.DirectoryServices.DirectorySearcher(objUser);
+                System.DirectoryServices.DirectorySearcher search = new System.DirectoryServices.DirectorySearcher(objDomainEntry);
                 search.Filter = "(objectClass=computer)";
 
                 foreach (System.DirectoryServices.SearchResult result in search.FindAll())
                 {
-                    string strHostNames = null;
+                    string strEntryName = null;
                     string[] strSplitArray = null;
 
-                    strHostNames = result.GetDirectoryEntry().Name.ToString();
+                    strEntryName = result.GetDirectoryEntry().Name;
                     // Entry names have the form "CN=HOST1", so the part after '=' gives "HOST1".
-                    strSplitArray = strHostNames.Split('=');
+                    strSplitArray = strEntryName.Split('=');
                     strSplitArray[1] = strSplitArray[1].ToUpper();
-                    objHostList.Add(strSplitArray[1].ToString());
+                    objHostList.Add(strSplitArray[1]);
                 }
 
             }
@@ -276,7 +276,6 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                     objConOptions.Username = strDomainName + @"\" + p_strUserName;
                     objConOptions.Password = p_strPassword;
                     objConOptions.Impersonation = ImpersonationLevel.Impersonate;
-                    objConOptions.EnablePrivileges = true;
                     objConOptions.Authentication = AuthenticationLevel.Default;
                     if (m_blStopFlag)
                     {
@@ -429,25 +428,25 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
         private bool SearchLocalMachine(string p_strMachineName, string p_strExtension, ArrayList p_LstDriveLst,
                             ref DataTable f_objDtTbl)
         {
-            bool blIsInFunction = false;
+            bool blIsSearched = false;
             try
             {
                 if (m_blStopFlag)
                 {
                     m_blStopFlag = false;
-                    return blIsInFunction;
+                    return blIsSearched;
                 }
                 ManagementScope objMgmtScp = new ManagementScope(@"\\" + p_strMachineName + @"\root\cimv2");
                 if (m_blStopFlag)
                 {
                     m_blStopFlag = false;
                     objMgmtScp = null;
-                    return blIsInFunction;
+                    return blIsSearched;
                 }
                 double dbFilesize = 0.0;
                 string strfilename = string.Empty;
                 string strfilepath = string.Empty;
-                string dblFileSize = string.Empty;
+                string strFileSize = string.Empty;
                 foreach (string strDrive in p_LstDriveLst)
                 {
                     // Each drive has its own try block, so a drive that fails is logged and the
@@ -461,18 +460,18 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                                                     + EscapeWqlValue(strDrive.ToUpper()) + @"' AND Extension = '" + EscapeWqlValue(p_strExtension.ToUpper()) + "'");
                         ManagementObjectSearcher objMgSearcher = new ManagementObjectSearcher(objMgmtScp, objQuery);
 
-                        ManagementObjectCollection ObjMgmtCollection = objMgSearcher.Get();
+                        ManagementObjectCollection objMgmtCollection = objMgSearcher.Get();
                         // Get does not run the query until the collection is enumerated, so this
                         // check comes before any results are read.
                         if (m_blStopFlag)
                         {
                             m_blStopFlag = false;
                             objMgSearcher.Dispose();
-                            ObjMgmtCollection.Dispose();
+                            objMgmtCollection.Dispose();
                             objMgmtScp = null;
-                            return blIsInFunction;
+                            return blIsSearched;
                         }
-                        foreach (ManagementObject objMgmtObj in ObjMgmtCollection)
+                        foreach (ManagementObject objMgmtObj in objMgmtCollection)
                         {
                             if (objMgmtObj["FileSize"].ToString() != null)
                             {
@@ -483,7 +482,7 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                                 dbFilesize = dbFilesize / (1024);
                                 dbFilesize = dbFilesize / (1024);
                                 dbFilesize = dbFilesize / (1024);
-                                dblFileSize = dbFilesize.ToString("0.00");
+                                strFileSize = dbFilesize.ToString("0.00");
                             }
                             strfilename = System.IO.Path.GetFileName(objMgmtObj["Name"].ToString());
                             // CIM_DataFile Name already holds the full path, and GetFullPath only
@@ -494,34 +493,34 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                             {
                                 m_blStopFlag = false;
                                 objMgSearcher.Dispose();
-                                ObjMgmtCollection.Dispose();
+                                objMgmtCollection.Dispose();
                                 objMgmtScp = null;
-                                return blIsInFunction;
+                                return blIsSearched;
                             }
                             // The event is raised before the row is added, so a stop requested
                             // from inside a handler returns before the row is added. The table
                             // then lacks the last file that the event already reported.
-                            RaiseFileFoundEvent(p_strMachineName, strfilename, strfilepath, dblFileSize);
+                            RaiseFileFoundEvent(p_strMachineName, strfilename, strfilepath, strFileSize);
                             if (m_blStopFlag)
                             {
                                 m_blStopFlag = false;
                                 objMgSearcher.Dispose();
-                                ObjMgmtCollection.Dispose();
+                                objMgmtCollection.Dispose();
                                 objMgmtScp = null;
-                                return blIsInFunction;
+                                return blIsSearched;
                             }
-                            f_objDtTbl.Rows.Add(new object[] { p_strMachineName, strfilename, strfilepath, dblFileSize });
+                            f_objDtTbl.Rows.Add(new object[] { p_strMachineName, strfilename, strfilepath, strFileSize });
                             if (m_blStopFlag)
                             {
                                 m_blStopFlag = false;
                                 objMgSearcher.Dispose();
-                                ObjMgmtCollection.Dispose();
+                                objMgmtCollection.Dispose();
                                 objMgmtScp = null;
-                                return blIsInFunction;
+                                return blIsSearched;
                             }
                         }
                         objMgSearcher.Dispose();
-                        ObjMgmtCollection.Dispose();
+                        objMgmtCollection.Dispose();
                     }
                     catch (System.Runtime.InteropServices.COMException COMExp)
                     {
@@ -530,7 +529,7 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                             m_objLogFile.Fatal("Exception Occurred in SearchLocalMachine() function in loop.");
                             m_objLogFile.Fatal("Diagnostic Info : " + COMExp.Message);
                             m_objLogFile.Fatal("Stack Trace: " + COMExp.StackTrace);
-                            blIsInFunction = false;
+                            blIsSearched = false;
                         }
                         catch { }
                     }
@@ -539,12 +538,12 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                         m_objLogFile.Fatal("Exception Occurred in SearchLocalMachine() function in loop.");
                         m_objLogFile.Fatal("Diagnostic Info : " + e.Message);
                         m_objLogFile.Fatal("Stack Trace: " + e.StackTrace);
-                        blIsInFunction = false;
+                        blIsSearched = false;
                     }
                 }
                 // This is reached once the loop ends, even if some drives failed inside it, so
                 // true means the loop completed, not that every drive was searched.
-                blIsInFunction = true;
+                blIsSearched = true;
             }
             catch (System.Runtime.InteropServices.COMException objExp)
             {
@@ -553,16 +552,16 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                 m_objLogFile.Fatal("Stack Trace: " + objExp.StackTrace);
                 m_objLogFile.Fatal("Error Code: " + objExp.ErrorCode);
                 m_objLogFile.Fatal("Help Link : " + objExp.HelpLink);
-                blIsInFunction = false;
+                blIsSearched = false;
             }
             catch (Exception e)
             {
                 m_objLogFile.Fatal("Exception Occurred in SearchLocalMachine() function:\n");
                 m_objLogFile.Fatal("Diagnostic Info : " + e.Message);
                 m_objLogFile.Fatal("Stack Trace: " + e.StackTrace);
-                blIsInFunction = false;
+                blIsSearched = false;
             }
-            return blIsInFunction;
+            return blIsSearched;
         }
 
         /// <summary>
@@ -578,14 +577,14 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
         private bool SearchNetworkMachine(string p_strMachineName, string p_strUserName, string p_strPassword,
             string p_strExtension, ArrayList p_LstDriveLst, ref DataTable f_objDtTbl)
         {
-            bool blIsNetworkMachine = false;
+            bool blIsSearched = false;
             string strDomainName = string.Empty;
             try
             {
                 if (m_blStopFlag)
                 {
                     m_blStopFlag = false;
-                    return blIsNetworkMachine;
+                    return blIsSearched;
                 }
                 strDomainName = IPGlobalProperties.GetIPGlobalProperties().DomainName;
                 ConnectionOptions objConOptions = new ConnectionOptions();
@@ -595,12 +594,11 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                 objConOptions.Username = strDomainName + @"\" + p_strUserName;
                 objConOptions.Password = p_strPassword;
                 objConOptions.Impersonation = ImpersonationLevel.Impersonate;
-                objConOptions.EnablePrivileges = true;
                 objConOptions.Authentication = AuthenticationLevel.Default;
                 if (m_blStopFlag)
                 {
                     m_blStopFlag = false;
-                    return blIsNetworkMachine;
+                    return blIsSearched;
                 }
                 ManagementScope objMgScope = new ManagementScope(@"\\" + p_strMachineName + @"\root\cimv2", objConOptions);
                 // Connecting here makes credential and reachability errors occur before any query.
@@ -611,37 +609,35 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                     m_blStopFlag = false;
                     objConOptions = null;
                     objMgScope = null;
-                    return blIsNetworkMachine;
+                    return blIsSearched;
                 }
-                string strDriveToSearch = string.Empty;
                 double dbFilesize = 0.0;
                 string strfilename = string.Empty;
                 string strfilepath = string.Empty;
-                string dblFileSize = string.Empty;
-                foreach (string drive in p_LstDriveLst)
+                string strFileSize = string.Empty;
+                foreach (string strDrive in p_LstDriveLst)
                 {
                     // Each drive has its own try block, so a drive that fails is logged and the
                     // next drive is still searched.
                     try
                     {
-                        strDriveToSearch = drive;
                         // The drive and extension are upper-cased and then escaped before being
                         // placed in the quoted WQL literals. The extension is expected without a
                         // leading dot, for example "PST".
                         ObjectQuery objQuery = new ObjectQuery("SELECT * FROM CIM_DataFile WHERE Drive = '"
-                                             + EscapeWqlValue(strDriveToSearch.ToUpper()) + @"' AND Extension = '" + EscapeWqlValue(p_strExtension.ToUpper()) + "'");
+                                             + EscapeWqlValue(strDrive.ToUpper()) + @"' AND Extension = '" + EscapeWqlValue(p_strExtension.ToUpper()) + "'");
                         ManagementObjectSearcher objMgSearcher = new ManagementObjectSearcher(objMgScope, objQuery);
-                        ManagementObjectCollection ObjMgCollection = objMgSearcher.Get();
+                        ManagementObjectCollection objMgCollection = objMgSearcher.Get();
 
                         if (m_blStopFlag)
                         {
                             m_blStopFlag = false;
                             objMgSearcher.Dispose();
-                            ObjMgCollection.Dispose();
+                            objMgCollection.Dispose();
                             objMgScope = null;
-                            return blIsNetworkMachine;
+                            return blIsSearched;
                         }
-                        foreach (ManagementObject objMgmtObj in ObjMgCollection)
+                        foreach (ManagementObject objMgmtObj in objMgCollection)
                         {
                             if (objMgmtObj["FileSize"].ToString() != null)
                             {
@@ -652,7 +648,7 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                                 dbFilesize = dbFilesize / (1024);
                                 dbFilesize = dbFilesize / (1024);
                                 dbFilesize = dbFilesize / (1024);
-                                dblFileSize = dbFilesize.ToString("0.00");
+                                strFileSize = dbFilesize.ToString("0.00");
                             }
                             strfilename = System.IO.Path.GetFileName(objMgmtObj["Name"].ToString());
                             // CIM_DataFile Name already holds the full path, and GetFullPath only
@@ -663,34 +659,34 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                             {
                                 m_blStopFlag = false;
                                 objMgSearcher.Dispose();
-                                ObjMgCollection.Dispose();
+                                objMgCollection.Dispose();
                                 objMgScope = null;
-                                return blIsNetworkMachine;
+                                return blIsSearched;
                             }
                             // The event is raised before the row is added, so a stop requested
                             // from inside a handler returns before the row is added. The table
                             // then lacks the last file that the event already reported.
-                            RaiseFileFoundEvent(p_strMachineName, strfilename, strfilepath, dblFileSize);
+                            RaiseFileFoundEvent(p_strMachineName, strfilename, strfilepath, strFileSize);
                             if (m_blStopFlag)
                             {
                                 m_blStopFlag = false;
                                 objMgSearcher.Dispose();
-                                ObjMgCollection.Dispose();
+                                objMgCollection.Dispose();
                                 objMgScope = null;
-                                return blIsNetworkMachine;
+                                return blIsSearched;
                             }
-                            f_objDtTbl.Rows.Add(new object[] { p_strMachineName, strfilename, strfilepath, dblFileSize });
+                            f_objDtTbl.Rows.Add(new object[] { p_strMachineName, strfilename, strfilepath, strFileSize });
                             if (m_blStopFlag)
                             {
                                 m_blStopFlag = false;
                                 objMgSearcher.Dispose();
-                                ObjMgCollection.Dispose();
+                                objMgCollection.Dispose();
                                 objMgScope = null;
-                                return blIsNetworkMachine;
+                                return blIsSearched;
                             }
                         }
                         objMgSearcher.Dispose();
-                        ObjMgCollection.Dispose();
+                        objMgCollection.Dispose();
                     }
                     catch (System.Runtime.InteropServices.COMException COMExp)
                     {
@@ -699,7 +695,7 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                             m_objLogFile.Fatal("Exception Occurred in SearchNetworkMachine() function in loop.");
                             m_objLogFile.Fatal("Diagnostic Info : " + COMExp.Message);
                             m_objLogFile.Fatal("Stack Trace: " + COMExp.StackTrace);
-                            blIsNetworkMachine = false;
+                            blIsSearched = false;
                         }
                         catch { }
                     }
@@ -708,19 +704,19 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                         m_objLogFile.Fatal("Exception Occurred in SearchNetworkMachine() function in loop.");
                         m_objLogFile.Fatal("Diagnostic Info : " + e.Message);
                         m_objLogFile.Fatal("Stack Trace: " + e.StackTrace);
-                        blIsNetworkMachine = false;
+                        blIsSearched = false;
                     }
                 }
                 // This is reached once the loop ends, even if some drives failed inside it, so
                 // true means the loop completed, not that every drive was searched.
-                blIsNetworkMachine = true;
+                blIsSearched = true;
             }
             catch (UnauthorizedAccessException UnAuthExp)
             {
                 m_objLogFile.Fatal("Exception Occurred in SearchNetworkMachine() function");
                 m_objLogFile.Fatal("Diagnostic Info : " + UnAuthExp.Message);
                 m_objLogFile.Fatal("Stack Trace: " + UnAuthExp.StackTrace);
-                blIsNetworkMachine = false;
+                blIsSearched = false;
             }
             catch (System.Runtime.InteropServices.COMException COMExp)
             {
@@ -734,14 +730,14 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                         m_objLogFile.Fatal("Access is denied");
                         m_objLogFile.Fatal("Diagnostic Info : " + COMExp.Message);
                         m_objLogFile.Fatal("Stack Trace: " + COMExp.StackTrace);
-                        blIsNetworkMachine = false;
+                        blIsSearched = false;
                     }
                     else
                     {
                         m_objLogFile.Fatal("Exception Occurred in SearchNetworkMachine() function");
                         m_objLogFile.Fatal("Diagnostic Info : " + COMExp.Message);
                         m_objLogFile.Fatal("Stack Trace: " + COMExp.StackTrace);
-                        blIsNetworkMachine = false;
+                        blIsSearched = false;
                     }
                 }
                 catch { }
@@ -751,9 +747,9 @@ namespace TORTEZA.PrinoVex.Recovery.SysFileFinder.FileFinderEngine
                 m_objLogFile.Fatal("Exception Occurred in SearchNetworkMachine() function");
                 m_objLogFile.Fatal("Diagnostic Info : " + e.Message);
                 m_objLogFile.Fatal("Stack Trace: " + e.StackTrace);
-                blIsNetworkMachine = false;
+                blIsSearched = false;
             }
-            return blIsNetworkMachine;
+            return blIsSearched;
         }
 
         /// <summary>
