@@ -9,8 +9,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
 using System.Net.NetworkInformation;
 
 using TORTEZA.PrinoVex.Recovery.SysFileFinder;
@@ -736,7 +734,7 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
                 // The sleep blocks the calling thread, which here is the form's constructor, for
                 // two seconds.
                 Thread.Sleep(2000);
-                frmSplash.Close(); ;
+                frmSplash.Close();
             }
             catch (Exception objEx)
             {
@@ -941,7 +939,7 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
         {
             try
             {
-                m_strUserName = (p_objFindUsrCntrl.m_strUserName);
+                m_strUserName = p_objFindUsrCntrl.m_strUserName;
                 m_strPassword = p_objFindUsrCntrl.m_strPassword;
                 m_strDrive = p_objFindUsrCntrl.m_strDrive;
                 m_blAllDrives = p_objFindUsrCntrl.m_blAllDrive;
@@ -1351,7 +1349,7 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
                 FolderBrowserDialog folderBrowser = new FolderBrowserDialog();
                 if (folderBrowser.ShowDialog() == DialogResult.OK)
                 {
-                    string strSelectePath = folderBrowser.SelectedPath;
+                    string strSelectedPath = folderBrowser.SelectedPath;
 
                     // Any worker still held is released before a new one is built for the copy.
                     if (m_objBckGrndWorker != null)
@@ -1368,7 +1366,7 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
                     m_objBckGrndWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(f_objBckGrndWorker_RunWorkerCompleted);
                     m_objBckGrndWorker.WorkerSupportsCancellation = true;
                     // The chosen folder goes to the worker as its argument.
-                    m_objBckGrndWorker.RunWorkerAsync(strSelectePath);
+                    m_objBckGrndWorker.RunWorkerAsync(strSelectedPath);
                     this.label_Searching.Text = "Copying file...";
                     this.toolStripBtn_Find.Enabled = false;
                     this.toolStripBtn_Stop.Enabled = true;
@@ -1482,23 +1480,23 @@ namespace TORTEZA.PrinoVex.Recovery.OSTFinder.UI
                     return;
                 }                
 
-                int intRowCnt = dataGridView_FileResult.CurrentRow.Index;
+                int intRowIndex = dataGridView_FileResult.CurrentRow.Index;
                 // Selection is keyed by the grid row itself and clicking toggles it, so it follows
                 // the row when a column sort reorders the grid. The table is cleared whenever the
                 // grid is cleared for a new search.
-                if (m_HshTblFilesToCopy.Contains(dataGridView_FileResult.Rows[intRowCnt]))
+                if (m_HshTblFilesToCopy.Contains(dataGridView_FileResult.Rows[intRowIndex]))
                 {
-                    dataGridView_FileResult.Rows[intRowCnt].Cells[0].Value = false;
-                    m_HshTblFilesToCopy.Remove(dataGridView_FileResult.Rows[intRowCnt]);
+                    dataGridView_FileResult.Rows[intRowIndex].Cells[0].Value = false;
+                    m_HshTblFilesToCopy.Remove(dataGridView_FileResult.Rows[intRowIndex]);
                 }
                 else
                 {                    
-                    dataGridView_FileResult.Rows[intRowCnt].Cells[0].Value = true;
+                    dataGridView_FileResult.Rows[intRowIndex].Cells[0].Value = true;
                     // The value is \\ + machine + \ + path, e.g. PC1 and C:\Users\a\x.ost give
                     // \\PC1\C:\Users\a\x.ost. The copy step takes the text after the last
                     // backslash as the file name, so column 3 must hold the full path including
                     // the file name.
-                    m_HshTblFilesToCopy.Add(dataGridView_FileResult.Rows[intRowCnt], @"\\" + dataGridView_FileResult.Rows[intRowCnt].Cells[1].Value.ToString() + @"\" + dataGridView_FileResult.Rows[intRowCnt].Cells[3].Value);
+                    m_HshTblFilesToCopy.Add(dataGridView_FileResult.Rows[intRowIndex], @"\\" + dataGridView_FileResult.Rows[intRowIndex].Cells[1].Value.ToString() + @"\" + dataGridView_FileResult.Rows[intRowIndex].Cells[3].Value);
                 }
             }
             catch (Exception objEx)
